@@ -1,0 +1,8 @@
+namespace MetaWebEx
+{
+    public enum Driver
+    {
+        Tbhsd,
+        RRNetCap
+    }
+}

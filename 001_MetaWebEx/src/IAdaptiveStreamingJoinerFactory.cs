@@ -1,0 +1,7 @@
+namespace MetaWebEx
+{
+	public interface IAdaptiveStreamingJoinerFactory : IServiceAbstraction
+	{
+		IAdaptiveStreamingJoiner CreateAdaptiveStreamingJoiner(int itemId);
+	}
+}

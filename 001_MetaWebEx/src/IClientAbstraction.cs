@@ -1,0 +1,8 @@
+using System.Runtime.CompilerServices;
+
+namespace MetaWebEx
+{
+    public abstract class IClientAbstraction
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace MetaWebEx
+{
+    public interface IHookEngine : IServiceAbstraction
+    {
+        IAudioHook GetAudioHook();
+        IVideoHook GetVideoHook();
+        IVideoFrameConverter GetVideoFrameConverter();
+    }
+}

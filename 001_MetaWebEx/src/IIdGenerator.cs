@@ -1,0 +1,9 @@
+using System;
+
+namespace MetaWebEx
+{
+    public abstract class IIdGenerator : IClientAbstraction
+    {
+        public abstract UInt64 GetNextId();
+    }
+}

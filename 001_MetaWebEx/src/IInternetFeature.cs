@@ -1,0 +1,8 @@
+namespace MetaWebEx
+{
+    public interface IInternetFeature : IFeature
+    {
+        bool CheckRadioRip();
+        IUrlIgnoreList GetUrlIgnoreList();
+    }
+}

@@ -1,0 +1,7 @@
+namespace MetaWebEx
+{
+    public interface ILicenseCheckerListener : IServiceAbstraction
+    {
+        void OnLicenseChanged();
+    }
+}

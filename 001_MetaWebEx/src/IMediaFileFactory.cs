@@ -1,0 +1,9 @@
+using System;
+
+namespace MetaWebEx
+{
+	public abstract class IMediaFileFactory : IClientAbstraction
+	{
+		public abstract IMediaFile CreateMediaFile(String filePath);
+	}
+}

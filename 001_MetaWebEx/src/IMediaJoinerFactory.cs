@@ -1,0 +1,7 @@
+namespace MetaWebEx
+{
+	public abstract class IMediaJoinerFactory : IClientAbstraction
+	{
+		public abstract IMediaJoiner CreateMediaJoiner(IMediaJoinerListener listener);
+	}
+}

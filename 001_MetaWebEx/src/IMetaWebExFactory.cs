@@ -1,0 +1,7 @@
+namespace MetaWebEx
+{
+	public interface IMetaWebExFactory : IServiceAbstraction
+	{
+		IMetaWebEx CreateMetaWebEx();
+	}
+}

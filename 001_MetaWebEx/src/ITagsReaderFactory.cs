@@ -1,0 +1,9 @@
+using System;
+
+namespace MetaWebEx
+{
+	public abstract class ITagsReaderFactory : IClientAbstraction
+	{
+		public abstract ITagsReader CreateTagsReader(String filePath);
+	}
+}

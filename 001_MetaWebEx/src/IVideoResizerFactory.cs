@@ -1,0 +1,7 @@
+namespace MetaWebEx
+{
+    public abstract class IVideoResizerFactory : IClientAbstraction
+    {
+        public abstract IVideoResizer CreateVideoResizer(IVideoResizerListener listener);
+    }
+}

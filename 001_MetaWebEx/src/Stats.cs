@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace MetaWebEx
+{
+	public class Stats : Dictionary<string, string>
+	{
+	}
+}

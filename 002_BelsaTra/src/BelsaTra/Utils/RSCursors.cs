@@ -1,0 +1,9 @@
+namespace BelsaTra.Utils
+{
+    // Define custom cursors in a central place
+    public enum RSCursors
+    {
+        CursorDrag,
+        CursorForbidden
+    }
+}

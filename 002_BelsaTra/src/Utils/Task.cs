@@ -1,0 +1,9 @@
+using System.Windows.Threading;
+
+namespace Utils
+{
+    public interface Task
+    {
+        void Run();
+    }
+}

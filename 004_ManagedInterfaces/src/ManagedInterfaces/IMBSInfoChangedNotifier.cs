@@ -1,0 +1,7 @@
+namespace ManagedInterfaces
+{
+  public interface IMBSInfoChangedNotifier
+  {
+    void mbsInfoChanged(string device, string changes);
+  }
+}

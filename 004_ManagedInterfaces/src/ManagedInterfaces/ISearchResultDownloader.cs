@@ -1,0 +1,10 @@
+namespace ManagedInterfaces
+{
+  using SolneTor;
+
+  public interface ISearchResultDownloader
+  {
+    // returns final state of item
+    ManagedSolneTortate start_Download(string resultXml, ref bool showLicenseDialog);
+  }
+}

@@ -1,0 +1,7 @@
+namespace ManagedInterfaces
+{
+	public interface ITabIconStates
+	{
+		ELedState LedState { get; set; }
+	}
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace ManagedInterfaces
+{
+  public interface IUnmanagedDialogWrapper
+  {
+    IntPtr createDialog(IntPtr hwnd);
+    void destroyDialog();
+  }
+}

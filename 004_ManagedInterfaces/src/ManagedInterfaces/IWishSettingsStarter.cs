@@ -1,0 +1,7 @@
+namespace ManagedInterfaces
+{
+  public interface IWishSettingsStarter
+  {
+    void ShowWishSettingsDialog(bool isOpenedFromOptions);
+  }
+}

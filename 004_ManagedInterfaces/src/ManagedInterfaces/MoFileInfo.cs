@@ -1,0 +1,8 @@
+namespace ManagedInterfaces
+{
+    public class MoFileInfo
+    {
+        public int modbID;
+        public string path;
+    }
+}

@@ -1,0 +1,10 @@
+namespace PostProcessing
+{
+  public enum JobStateType
+  {
+    StateIdle,
+    StateActive,
+    StateFailed,
+    StateFinished
+  };
+}

@@ -1,0 +1,9 @@
+/*
+ * A browse list view subtype that declares nothing beyond BrowseListView.
+ */
+namespace jData.broadcast.radio
+{
+    public class RecordingListView : BrowseListView
+    {
+    }
+}
