@@ -13,11 +13,35 @@ namespace Converter
         ConverterPlayer_QuickTime,
     }
 
+    public enum UserConfirmationResult
+    {
+    }
+
     public delegate void SessionProgressInitDelegate();
     public delegate void SessionProgressUpdateDurationDelegate(uint currentSeconds);
     public delegate void SessionProgressUpdateCaptureSpeedDelegate(uint speedKb);
     public delegate void SessionProgressUpdateTracksCountDelegate(uint processedTrackCount, uint totalCount);
     public delegate void SessionStatusTextUpdateDelegate(string text);
+
+    public delegate void TrackStatusSetDelegate(IConverterTrack track, ManagedInterfaces.VolumeTranslation.VolumeStatusMessage status);
+    public delegate void TrackStatusResetDelegate(IConverterTrack track);
+    public delegate void TrackSetVideoWindowRectDelegate(IConverterTrack track, int left, int top, int width, int height);
+    public delegate void TrackProgressBeginDelegate(IConverterTrack track, uint totalSeconds);
+    public delegate void TrackProgressUpdateDelegate(IConverterTrack track, uint currentSeconds);
+    public delegate void TrackProgressEndDelegate(IConverterTrack track);
+    public delegate void TrackAssemblingProgressBeginDelegate(IConverterTrack track, uint totalSeconds);
+    public delegate void TrackAssemblingProgressUpdateDelegate(IConverterTrack track, uint currentSeconds);
+    public delegate void TrackAssemblingProgressEndDelegate(IConverterTrack track);
+    public delegate void TrackPreviewBeginDelegate(IConverterTrack track);
+    public delegate void TrackPreviewEndDelegate(IConverterTrack track);
+    public delegate void TrackPreviewVideoCaptureStatusUpdateDelegate(IConverterTrack track, ManagedInterfaces.VideoCaptureStatus status);
+    public delegate void TrackAssemblingPreviewBeginDelegate(IConverterTrack track);
+    public delegate void TrackAssemblingPreviewEndDelegate(IConverterTrack track);
+    public delegate void TrackFramePreviewPropertiesDelegate(IConverterTrack track, FrameDesc frameDesc);
+    public delegate void TrackVideoFramePreviewDelegate(IConverterTrack track, IntPtr frameData);
+
+    public delegate void SearchCoverId3TagsAndLyricsChangedDelegate(bool? searchCoverId3TagsAndLyrics);
+    public delegate void MaxSimultaneousEncodingsChangedDelegate(uint maxSimultaneousEncodings);
 
     public interface IConverterService
     {

@@ -10,6 +10,14 @@ namespace ManagedInterfaces
     BoxActivationKey = 3,
   }
 
+  public enum EnumActionAfterLicenseOk
+  {
+  }
+
+  public enum EnumBuyNowButtonStateType
+  {
+  }
+
   public interface ILicenseManager
   {
     string CurrentLicenseKey { get; }

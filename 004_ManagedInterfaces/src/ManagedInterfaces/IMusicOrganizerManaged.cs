@@ -89,4 +89,12 @@ namespace ManagedInterfaces
     CleanDuplicates
   }
 
+  public enum ETabButtonsSelection
+  {
+  }
+
+  public enum ETypeOfMODraggedFiles_SecondDeviceActivated
+  {
+  }
+
 }

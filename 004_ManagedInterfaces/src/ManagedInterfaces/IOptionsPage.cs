@@ -1,5 +1,9 @@
 namespace ManagedInterfaces
 {
+  public enum EMfcOptionsPages
+  {
+  }
+
   public interface IOptionsPage : IUnmanagedDialogWrapper
   {
     EMfcOptionsPages getType();

@@ -1,5 +1,9 @@
 namespace ManagedInterfaces
 {
+	public enum ELedState
+	{
+	}
+
 	public interface ITabIconStates
 	{
 		ELedState LedState { get; set; }

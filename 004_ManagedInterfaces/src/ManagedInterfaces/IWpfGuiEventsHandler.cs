@@ -2,6 +2,10 @@ using System;
 
 namespace ManagedInterfaces
 {
+	public enum ECloseButtonAction
+	{
+	}
+
 	public interface IWpfGuiEventsHandler
 	{
 		IntPtr HwndSourceHookHandler(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled);

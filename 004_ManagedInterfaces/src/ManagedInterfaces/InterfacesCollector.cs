@@ -4,6 +4,7 @@ namespace ManagedInterfaces
   using PostProcessing;
   using Wishlist;
   using Converter;
+  using MetaWebEx;
 
   public interface InterfacesCollector
   {

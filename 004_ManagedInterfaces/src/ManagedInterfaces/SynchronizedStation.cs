@@ -67,7 +67,7 @@ namespace ManagedInterfaces
           // Null and empty list names both leave the hash at its ID-only value.
           if (!String.IsNullOrEmpty(FavouriteList))
           {
-            hashCode = hashCode * 397 ^ FavouriteList.GetHashCode();
+            hashCode = hashCode * 397 ^ StringComparer.OrdinalIgnoreCase.GetHashCode(FavouriteList);
           }
           return hashCode;
        }

@@ -288,7 +288,7 @@ namespace ManagedInterfaces
 			}
 			set
 			{
-				SetAndNotify( ref countries, value, "Country" );
+				SetAndNotify( ref countries, value, "Countries" );
 			}
 		}
 

@@ -65,6 +65,7 @@ namespace SolneTor
 		Cutting,
 		WaitingForConverting,
 		Converting,
+		Inactive,
 		PostProcessing = 10,
 		MovingToMO,
 		Finished

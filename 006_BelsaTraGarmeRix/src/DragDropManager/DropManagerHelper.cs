@@ -106,7 +106,7 @@ namespace DragDropManager
             // that was hit has a ScrollBar among its ancestors.
             var hit = VisualTreeHelper.HitTest((Visual) sender, e.GetPosition((IInputElement) sender));
 
-            return hit != null && hit.VisualHit.GetVisualAncestor<ScrollBar>() != null;
+            return hit != null && BelsaTra.Utils.GUIUtils.FindVisualAncestorByType<ScrollBar>(hit.VisualHit) != null;
         }
 
         /// <summary>

@@ -149,7 +149,7 @@ namespace DragDropManager
 
         private static void Scroll(DependencyObject o, DragEventArgs e)
         {
-            ScrollViewer viewer = VisualTreeExtensions.GetVisualDescendent<ScrollViewer>(o);
+            ScrollViewer viewer = GUIUtils.FindVisualDescendantByType<ScrollViewer>(o);
 
             if ( viewer != null ) {
 

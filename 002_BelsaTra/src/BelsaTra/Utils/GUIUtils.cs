@@ -15,7 +15,7 @@ using BelsaTra.BaseServices.DebugUtils;
 
 namespace BelsaTra.Utils
 {
-    public class GUIUtils
+    public static class GUIUtils
     {
         public static double sysDPI = 1;
         public static bool useWinXpStyleScaling = true;
@@ -25,7 +25,7 @@ namespace BelsaTra.Utils
         // http://www.codeproject.com/useritems/hitdetectinwpf.asp
 
         //--------------------------------------------------------------------------------
-        public static childItem FindVisualChild<childItem>(DependencyObject obj)
+        public static childItem FindVisualChild<childItem>(this DependencyObject obj)
             where childItem : DependencyObject
         {
             for (int i = 0; i < VisualTreeHelper.GetChildrenCount(obj); i++)
@@ -89,7 +89,7 @@ namespace BelsaTra.Utils
         /// <typeparam name="T"></typeparam>
         /// <param name="startElement">The start element.</param>
         /// <returns></returns>
-        public static T FindVisualAncestorByType<T>(DependencyObject startElement) where T : DependencyObject
+        public static T FindVisualAncestorByType<T>(this DependencyObject startElement) where T : DependencyObject
         {
             return (T)FindVisualAncestor(startElement, (o) => o is T);
         }

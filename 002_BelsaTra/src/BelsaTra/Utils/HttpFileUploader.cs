@@ -89,6 +89,10 @@ namespace BelsaTra.Utils
                 AddBoundary();
             }
 
+            // the last boundary closes the body: --boundary--
+            requestDataStream.SetLength(requestDataStream.Length - 2);
+            requestDataStream.Write(Encoding.ASCII.GetBytes("--\r\n"), 0, 4);
+
             requestDataStream.Position = 0;
 
             return requestDataStream;
@@ -101,7 +105,7 @@ namespace BelsaTra.Utils
 
         private void AddParameter(string name, string value)
         {
-            string template = "Content-Disposition: form-data; name=\"{0}\";\r\n\r\n{1}";
+            string template = "Content-Disposition: form-data; name=\"{0}\"\r\n\r\n{1}";
             template = string.Format(template, name, value);
             byte[] dataBytes = Encoding.UTF8.GetBytes(template);
             requestDataStream.Write(dataBytes, 0, dataBytes.Length);

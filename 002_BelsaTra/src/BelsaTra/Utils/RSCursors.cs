@@ -4,6 +4,8 @@ namespace BelsaTra.Utils
     public enum RSCursors
     {
         CursorDrag,
-        CursorForbidden
+        CursorForbidden,
+        Max,
+        Move
     }
 }

@@ -537,9 +537,9 @@ namespace BelsaTra.BaseServicesNet
                 //only add a registry monitor if the registry key exists otherwise an exception will raise
                 if (IsRegistryKeyExisting(regKey))
                 {
-                    var monitor = new Utils.RegistryMonitor(regKey);
+                    var monitor = new global::Utils.RegistryMonitor(regKey);
                     monitor.Identifier = identifier;
-                    monitor.RegChangeNotifyFilter = Utils.RegChangeNotifyFilter.Value;
+                    monitor.RegChangeNotifyFilter = global::Utils.RegChangeNotifyFilter.Value;
                     monitor.RegChanged += OnRegChanged;
                     monitor.Start();
                     m_regMonitors[identifier] = monitor;
@@ -634,7 +634,7 @@ namespace BelsaTra.BaseServicesNet
             var changedValues = new Dictionary<string, object>();
             lock (m_threadLock)
             {
-                var monitor = (Utils.RegistryMonitor)sender;
+                var monitor = (global::Utils.RegistryMonitor)sender;
                 var copyOfValuesDict = new Dictionary<string, object>(m_values);
                 foreach (var key in copyOfValuesDict.Keys)
                 {
@@ -780,7 +780,7 @@ namespace BelsaTra.BaseServicesNet
 
         Dictionary<string, object> m_values = new Dictionary<string, object>();
         Object m_threadLock = new Object();
-        Dictionary<string, Utils.RegistryMonitor> m_regMonitors = new Dictionary<string, Utils.RegistryMonitor>();
+        Dictionary<string, global::Utils.RegistryMonitor> m_regMonitors = new Dictionary<string, global::Utils.RegistryMonitor>();
         bool useRegistry = true;
     }
 }

@@ -6,7 +6,7 @@ namespace BelsaTra.BaseServicesNet
     using System.IO;
     using System.Security.Cryptography;
     using log4net;
-    using BaseServicesNet.UsageStatistics;
+    using global::BaseServicesNet.UsageStatistics;
 
     public class UsageStatistics
     {

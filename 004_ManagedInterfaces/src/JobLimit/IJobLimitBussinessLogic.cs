@@ -1,0 +1,6 @@
+namespace JobLimit
+{
+  public interface IJobLimitBussinessLogic
+  {
+  }
+}

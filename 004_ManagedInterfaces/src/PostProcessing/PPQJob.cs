@@ -1,0 +1,6 @@
+namespace PostProcessing
+{
+  public class PPQJob
+  {
+  }
+}

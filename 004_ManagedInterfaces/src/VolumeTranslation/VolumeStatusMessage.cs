@@ -1,0 +1,6 @@
+namespace ManagedInterfaces.VolumeTranslation
+{
+  public class VolumeStatusMessage
+  {
+  }
+}

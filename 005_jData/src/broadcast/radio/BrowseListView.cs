@@ -1,0 +1,9 @@
+/*
+ * Base of the radio browse list views.
+ */
+namespace jData.broadcast.radio
+{
+    public class BrowseListView
+    {
+    }
+}

@@ -1,0 +1,9 @@
+/*
+ * One breadcrumb label of a station view.
+ */
+namespace jData.broadcast.radio
+{
+    public class Label
+    {
+    }
+}

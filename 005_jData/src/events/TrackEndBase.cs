@@ -1,0 +1,9 @@
+/*
+ * Base of the track-end events.
+ */
+namespace jData.events
+{
+    public class TrackEndBase
+    {
+    }
+}

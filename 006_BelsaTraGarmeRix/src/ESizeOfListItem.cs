@@ -1,0 +1,8 @@
+namespace BelsaTra.GarmeRix {
+    /// <summary>
+    /// How many lines an item of a WPFListBox takes.
+    /// </summary>
+    public enum ESizeOfListItem {
+        TwoLine
+    }
+}

@@ -1,0 +1,6 @@
+using System.Windows.Controls;
+
+namespace BelsaTra.GarmeRix {
+    public class WPFButton : Button {
+    }
+}
