@@ -50,7 +50,7 @@ namespace Utils
                     return;
                 stopEvent = new ManualResetEvent(false);
                 thread = new Thread(Watch) { IsBackground = true, Name = "RegistryMonitor " + subKey };
-                thread.Start(stopEvent);
+                thread.Start(new object[] { stopEvent, Snapshot() });
             }
         }
 
@@ -65,10 +65,10 @@ namespace Utils
             }
         }
 
-        private void Watch(object stop)
+        private void Watch(object state)
         {
-            var stopSignal = (ManualResetEvent)stop;
-            string last = Snapshot();
+            var stopSignal = (ManualResetEvent)((object[])state)[0];
+            string last = (string)((object[])state)[1];
             while (!stopSignal.WaitOne(PollIntervalMs))
             {
                 string now = Snapshot();
