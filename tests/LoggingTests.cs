@@ -43,6 +43,20 @@ namespace Tests
         }
 
         [Fact]
+        public void ScopedTraceNamesTheMessagesInItsScopeAndLogsItsEnd()
+        {
+            MemoryAppender appender = CaptureLogs();
+
+            using (new BelsaTra.BaseServices.DebugUtils.ScopedTraceNET("outer"))
+            using (new BelsaTra.BaseServices.DebugUtils.ScopedTraceNET("inner"))
+                Logger.Instance().WriteLog(LogLevels.Info, "inside");
+            Logger.Instance().WriteLog(LogLevels.Info, "outside");
+
+            var events = appender.GetEvents().Select(e => e.RenderedMessage + " [" + e.LookupProperty("NDC") + "]").ToArray();
+            Assert.Equal(new[] { "inside [outer inner]", "leaving inner [outer inner]", "leaving outer [outer]", "outside []" }, events);
+        }
+
+        [Fact]
         public void FileAppenderCurrentDateOpensATimeStampedFile()
         {
             string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());

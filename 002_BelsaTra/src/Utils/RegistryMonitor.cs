@@ -16,6 +16,7 @@ namespace Utils
     {
         private const int PollIntervalMs = 200;
 
+        private readonly object sync = new object();
         private readonly RegistryKey root;
         private readonly string subKey;
         private Thread thread;
@@ -44,7 +45,7 @@ namespace Utils
 
         public void Start()
         {
-            lock (this)
+            lock (sync)
             {
                 if (thread != null)
                     return;
@@ -56,7 +57,7 @@ namespace Utils
 
         public void Stop()
         {
-            lock (this)
+            lock (sync)
             {
                 if (thread == null)
                     return;
