@@ -49,9 +49,10 @@ namespace Utils
             {
                 if (thread != null)
                     return;
-                stopEvent = new ManualResetEvent(false);
-                thread = new Thread(Watch) { IsBackground = true, Name = "RegistryMonitor " + subKey };
-                thread.Start(new object[] { stopEvent, Snapshot() });
+                ManualResetEvent stop = stopEvent = new ManualResetEvent(false);
+                string first = Snapshot();
+                thread = new Thread(() => Watch(stop, first)) { IsBackground = true, Name = "RegistryMonitor " + subKey };
+                thread.Start();
             }
         }
 
@@ -66,11 +67,9 @@ namespace Utils
             }
         }
 
-        private void Watch(object state)
+        private void Watch(ManualResetEvent stop, string last)
         {
-            var stopSignal = (ManualResetEvent)((object[])state)[0];
-            string last = (string)((object[])state)[1];
-            while (!stopSignal.WaitOne(PollIntervalMs))
+            while (!stop.WaitOne(PollIntervalMs))
             {
                 string now = Snapshot();
                 if (now == last)

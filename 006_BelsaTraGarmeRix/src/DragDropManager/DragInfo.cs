@@ -9,7 +9,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using BelsaTra.Utils;
 
 namespace DragDropManager
 {
