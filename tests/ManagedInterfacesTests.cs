@@ -74,6 +74,8 @@ namespace Tests
             Assert.True(stations.ContainsKey(new SynchronizedStation { StationId = 2, UberId = 5, FavouriteList = "ROCK", Name = "renamed" }));
             Assert.False(stations.ContainsKey(new SynchronizedStation { StationId = 2, UberId = 6, FavouriteList = "Rock" }));
             Assert.False(stations.ContainsKey(new SynchronizedStation { StationId = 2, UberId = 5, FavouriteList = "Pop" }));
+            stations[new SynchronizedStation { StationId = 3, UberId = 7, FavouriteList = "Caf\u00e9 Jazz" }] = "second";
+            Assert.True(stations.ContainsKey(new SynchronizedStation { StationId = 3, UberId = 7, FavouriteList = "Cafe\u0301 Jazz" }));
             Assert.False(new SynchronizedStation { StationId = 2, UberId = 5 }.Equals((object)"station"));
         }
 

@@ -1,7 +1,7 @@
 /*
  * The container that WPFListBox makes for its items. With selectItemsOnMouseUp, a press on an item
  * that is already selected leaves the selection as it is until the button is released, so a
- * selection of several items can be dragged.
+ * selection of several items can be dragged; only such a deferred press is replayed on release.
  */
 using System.Windows.Input;
 
@@ -11,6 +11,11 @@ namespace BelsaTra.GarmeRix
     {
         private readonly bool selectItemsOnMouseUp;
 
+        /// <summary>
+        /// True only between a press that was deferred and the following release.
+        /// </summary>
+        private bool deferred;
+
         public WPFListBoxItem( bool selectItemsOnMouseUp )
         {
             this.selectItemsOnMouseUp = selectItemsOnMouseUp;
@@ -18,7 +23,8 @@ namespace BelsaTra.GarmeRix
 
         protected override void OnMouseLeftButtonDown( MouseButtonEventArgs e )
         {
-            if( selectItemsOnMouseUp && IsSelected )
+            deferred = selectItemsOnMouseUp && IsSelected;
+            if( deferred )
             {
                 e.Handled = true;
                 return;
@@ -28,8 +34,9 @@ namespace BelsaTra.GarmeRix
 
         protected override void OnMouseLeftButtonUp( MouseButtonEventArgs e )
         {
-            if( selectItemsOnMouseUp && IsSelected )
+            if( deferred )
                 base.OnMouseLeftButtonDown( e );
+            deferred = false;
             base.OnMouseLeftButtonUp( e );
         }
     }

@@ -64,10 +64,11 @@ namespace ManagedInterfaces
           // Multiplication binds tighter than XOR; for StationId 2 and UberId 5 this gives 794 ^ 5
           // = 799. In the default unchecked context, large IDs wrap around rather than throw.
           hashCode = StationId * 397 ^ UberId;
-          // Null and empty list names both leave the hash at its ID-only value.
+          // Null and empty list names both leave the hash at its ID-only value; others are hashed
+          // the way Equals compares them, ignoring case in the current culture.
           if (!String.IsNullOrEmpty(FavouriteList))
           {
-            hashCode = hashCode * 397 ^ StringComparer.OrdinalIgnoreCase.GetHashCode(FavouriteList);
+            hashCode = hashCode * 397 ^ StringComparer.CurrentCultureIgnoreCase.GetHashCode(FavouriteList);
           }
           return hashCode;
        }
