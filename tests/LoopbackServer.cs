@@ -19,12 +19,7 @@ namespace Tests
 
         public LoopbackServer(Func<HttpListenerRequest, string> handler)
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-
-            Url = "http://127.0.0.1:" + port + "/";
+            Url = "http://127.0.0.1:" + FreePort() + "/";
             listener.Prefixes.Add(Url);
             listener.Start();
             thread = new Thread(() =>
@@ -45,6 +40,18 @@ namespace Tests
                     writer.Write(answer);
             }) { IsBackground = true };
             thread.Start();
+        }
+
+        /// <summary>
+        /// A loopback port that nothing listens on.
+        /// </summary>
+        public static int FreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
         }
 
         public void Dispose()

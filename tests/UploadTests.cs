@@ -45,7 +45,7 @@ namespace Tests
             Assert.Equal("uuid=u-1|timestamp=2026-12-18|profile=profile line 1\r\nline 2", received);
             File.Delete(file);
         }
-    
+
         [Fact]
         public void ProfileUploaderEndsQuietlyWhenItsHostIsUnreachable()
         {
@@ -61,5 +61,5 @@ namespace Tests
             File.Delete(file);
             log4net.LogManager.GetRepository().ResetConfiguration();
         }
-}
+    }
 }

@@ -1,6 +1,4 @@
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using BelsaTra.BaseServicesNet;
 using Xunit;
 
@@ -85,12 +83,7 @@ namespace Tests
             Assert.Equal("POST", method);
             Assert.Equal("RS update", agent);
             Assert.Equal(UsageStatistics.GetReportString(Mandatory) + "extra=1", body);
-
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int closedPort = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            Assert.Equal("", UsageStatistics.SendReports("http://127.0.0.1:" + closedPort + "/", Mandatory, null));
+            Assert.Equal("", UsageStatistics.SendReports("http://127.0.0.1:" + LoopbackServer.FreePort() + "/", Mandatory, null));
         }
     }
 }
