@@ -68,13 +68,17 @@ namespace Tests
             Environment.CurrentDirectory = Path.GetTempPath();
             try
             {
+                File.Delete("tormera_wait_state.txt");
+                WaitTool.WaitForState("busy", "go"); // no state file: returns at once
                 File.WriteAllText("tormera_wait_state.txt", "other");
                 WaitTool.WaitForState("busy", "go"); // not in the trigger state: returns at once
 
                 File.WriteAllText("tormera_wait_state.txt", "busy\n");
-                var waiter = new Thread(() => WaitTool.WaitForState("busy", "go"));
+                var waiter = new Thread(() => { try { WaitTool.WaitForState("busy", "go"); } catch (IOException) { } });
                 waiter.Start();
                 Assert.False(waiter.Join(300));
+                File.Delete("tormera_wait_state.txt"); // removed while polling: keeps waiting
+                Assert.False(waiter.Join(1500));
                 File.WriteAllText("tormera_wait_state.txt", "go");
                 Assert.True(waiter.Join(5000));
                 File.Delete("tormera_wait_state.txt");
@@ -110,7 +114,7 @@ namespace Tests
         }
 
         [Fact]
-        public void MachineConfigurationDetectsNoParallelsWithoutWmiAndCachesIt()
+        public void MachineConfigurationDetectsNoParallelsWithoutWmiAndCachesNothing()
         {
             const string key = @"HKEY_CURRENT_USER\SOFTWARE\BelsaTra";
             Registry.SetValue(key, "IsParallels", "1");
@@ -119,7 +123,7 @@ namespace Tests
             Assert.Null(MachineConfiguration.getCachedValue());
 
             Assert.False(MachineConfiguration.isRunningInParallels());
-            Assert.False(MachineConfiguration.getCachedValue());
+            Assert.Null(MachineConfiguration.getCachedValue()); // the query failed: a later run detects again
             Registry.CurrentUser.DeleteSubKeyTree(@"SOFTWARE\BelsaTra");
         }
 
@@ -170,6 +174,8 @@ namespace Tests
             Assert.Equal("900150983cd24fb0d6963f7d28e17f72", GenUtils.GetFileHash(file));
             Assert.True(GenUtils.XCopy(Path.Combine(dir, "src"), Path.Combine(dir, "dst")));
             Assert.Equal("abc", File.ReadAllText(Path.Combine(dir, "dst", "sub", "a.txt")));
+            Assert.True(GenUtils.XCopy(Path.Combine(dir, "src", "sub"), Path.Combine(dir, "flat")));
+            Assert.Equal("abc", File.ReadAllText(Path.Combine(dir, "flat", "a.txt")));
             Assert.False(GenUtils.XCopy(Path.Combine(dir, "missing"), Path.Combine(dir, "x")));
             Directory.Delete(dir, true);
 

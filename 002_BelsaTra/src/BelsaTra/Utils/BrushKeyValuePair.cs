@@ -23,7 +23,7 @@ namespace BelsaTra.Utils
             BrushKeyValuePair pair = d as BrushKeyValuePair;
             try
             {
-                pair.processedKey = (int)e.NewValue;
+                pair.processedKey = Convert.ToInt32( e.NewValue );
             }
             catch ( Exception )
             {

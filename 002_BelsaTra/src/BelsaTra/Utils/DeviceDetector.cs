@@ -323,7 +323,7 @@ namespace BelsaTra.Utils
                             }
                             if (names.vendor == null || names.device == null)
                             {
-                                throw new Exception("Parsing error: " + sub);
+                                continue; // parsing error: skip this entry, keep the others
                             }
 
                             names.vendor = names.vendor.Substring(4);

@@ -628,6 +628,8 @@ namespace BelsaTra.Utils
             System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(ms);
 
             IntPtr hIcon = bitmap.GetHicon();
+            bitmap.Dispose();
+            ms.Dispose();
 
             // do not dispose/destroy icon, neither here nor later after loading from handle:
             // the icon still belongs to the ImageSource so it is destroyed then

@@ -508,6 +508,7 @@ namespace BelsaTra.Utils
                                     }
                                 }
                             }
+                        file.Close();
                         }
 
                     if (string.IsNullOrEmpty(gen))
@@ -577,6 +578,7 @@ namespace BelsaTra.Utils
                     {
                     Directory.CreateDirectory(dirPath.Replace(source, destination));
                     }
+                Directory.CreateDirectory(destination);
 
                 //Copy all the files
                 foreach (string newPath in Directory.GetFiles(source, "*.*", SearchOption.AllDirectories))

@@ -31,12 +31,16 @@ namespace BelsaTra.Utils
 				return cachedValue.Value;
 			}
 
-			bool result = detectParallels();
-			cacheValue( result );
-			return result;
+			bool? result = detectParallels();
+			if( result.HasValue )
+			{
+				cacheValue( result.Value );
+			}
+			return result ?? false;
         }
 
-        private static bool detectParallels()
+        // null when the query fails, so that nothing is cached and a later run detects again
+        private static bool? detectParallels()
         {
             using (ScopedTraceNET trace = new ScopedTraceNET("MachineConfiguration.detectParallels"))
             {
@@ -48,8 +52,9 @@ namespace BelsaTra.Utils
                 try
                 {
                     string wmiQuery = "SELECT * FROM Win32_DisplayConfiguration";
-                    ManagementObjectSearcher searcher = new ManagementObjectSearcher(wmiQuery);
-                    foreach (ManagementObject item in searcher.Get())
+                    using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(wmiQuery))
+                    using (ManagementObjectCollection results = searcher.Get())
+                    foreach (ManagementObject item in results)
                     {
                         foreach (PropertyData p in item.Properties)
                         {
@@ -62,6 +67,7 @@ namespace BelsaTra.Utils
                 }
                 catch (Exception)
                 {
+                    return null;
                 }
 
                 return false;
@@ -96,8 +102,9 @@ namespace BelsaTra.Utils
 			try
 			{
 				string wmiQuery = "SELECT * FROM Win32_processor";
-				ManagementObjectSearcher searcher = new ManagementObjectSearcher(wmiQuery);
-				foreach (ManagementBaseObject item in searcher.Get())
+				using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(wmiQuery))
+				using (ManagementObjectCollection results = searcher.Get())
+				foreach (ManagementBaseObject item in results)
 				{
 					return item["name"].ToString();
 				}

@@ -61,8 +61,10 @@ namespace BelsaTra.Utils
         {
             try
             {
-                WebClient client = new WebClient();
-                client.DownloadString("http://masterdb.example/should_upload_profile.php");
+                using (WebClient client = new WebClient())
+                {
+                    client.DownloadString("http://masterdb.example/should_upload_profile.php");
+                }
             }
             catch (Exception)
             {

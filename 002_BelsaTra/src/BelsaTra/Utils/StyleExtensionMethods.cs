@@ -103,7 +103,7 @@ namespace BelsaTra.Utils
                 {
                     Trigger trigger = toStyle.Triggers[ i ] as Trigger;
 
-                    if ( trigger != null && trigger.Property == trigger_From.Property && trigger.Value == trigger_From.Value )
+                    if ( trigger != null && trigger.Property == trigger_From.Property && object.Equals( trigger.Value, trigger_From.Value ) )
                     {
                         toStyle.Triggers[ i ] = triggerBase_From;
                         return true;
@@ -164,7 +164,7 @@ namespace BelsaTra.Utils
                 {
                     Condition condition_From = multiTrigger_From.Conditions[ conditionIndex_From ];
 
-                    if ( condition_To.Property == condition_From.Property && condition_To.Value == condition_From.Value && condition_To.SourceName == condition_From.SourceName )
+                    if ( condition_To.Property == condition_From.Property && object.Equals( condition_To.Value, condition_From.Value ) && condition_To.SourceName == condition_From.SourceName )
                     {
                         hasMatchingCondition = true;
                         break;

@@ -14,9 +14,9 @@ namespace BelsaTra.Utils
         public static void WaitForState(string triggerState, string continueState)
         {
             // The relative path is resolved against the process's current directory, and the file
-            // is re-read on every poll.
+            // is re-read on every poll; while it is absent, the state is empty.
             string waitFilePath = "tormera_wait_state.txt";
-            string currentState = File.ReadAllText(waitFilePath).Trim();
+            string currentState = File.Exists(waitFilePath) ? File.ReadAllText(waitFilePath).Trim() : "";
 
             // A null triggerState means always wait. Otherwise the wait happens only if the file
             // currently holds triggerState, and any other content returns at once.
@@ -31,7 +31,7 @@ namespace BelsaTra.Utils
                     app.LogManager.GetLogger("Profile")
                         .InfoFormat("Waiting for tormera_wait_state to become: {0}", continueState);
                     Thread.Sleep(1000);
-                    currentState = File.ReadAllText(waitFilePath).Trim();
+                    currentState = File.Exists(waitFilePath) ? File.ReadAllText(waitFilePath).Trim() : "";
                 }
             }
         }
