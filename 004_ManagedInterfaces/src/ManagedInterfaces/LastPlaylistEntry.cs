@@ -44,7 +44,7 @@ namespace ManagedInterfaces
        {
          if (obj == null) return false;
 
-         if (UUID == null) return false;
+         if (UUID == null) return ReferenceEquals(this, obj);
          if (!UUID.Equals(obj.GetUUID())) return false;
 
          return true;
@@ -58,7 +58,7 @@ namespace ManagedInterfaces
 
        public override int GetHashCode()
        {
-          return UUID.GetHashCode();
+          return UUID == null ? 0 : UUID.GetHashCode();
        }
     }
 }

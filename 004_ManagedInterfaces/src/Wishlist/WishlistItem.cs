@@ -25,7 +25,7 @@ namespace Wishlist
         public int DataCount
         {
             get { return dataCount; }
-            set { SetAndNotify( ref dataCount, value, "WishlistNameAndCount" ); }
+            set { SetAndNotify( ref dataCount, value, "DataCount", "WishlistNameAndCount" ); }
         }
 
         public bool IsDefaultWishlist { get; set; }
