@@ -30,6 +30,7 @@ namespace Tests
 
             Assert.True(result.Equals(same));
             Assert.True(result.Equals((object)same));
+            Assert.Contains(same, new System.Collections.Generic.HashSet<TrackSearchResult> { result });
             Assert.True(Result(7, 3, "a", null).Equals(Result(7, 3, "A", null)));
             Assert.False(result.Equals(Result(8, 3, "Local", "web")));
             Assert.False(result.Equals(Result(7, 4, "Local", "web")));

@@ -1,8 +1,8 @@
 /*
  * Represents one track found by a search, adding source, title, rating, duration, resolving
- * information and an availability code to the list item fields. Equality identifies a result by
- * item ID, group ID, source and resolving information. Title, rating, duration and availability
- * play no part in it, so two results that differ only in those fields count as equal.
+ * information and an availability code to the list item fields. Equality and hashing identify a
+ * result by item ID, group ID, source and resolving information. Title, rating, duration and
+ * availability play no part in it, so two results that differ only in those fields count as equal.
  */
 using System;
 
@@ -81,6 +81,12 @@ namespace jData.media
             // Any object that is not a TrackSearchResult, including null, yields false; otherwise
             // the typed overload decides.
             return (obj is TrackSearchResult) && (this.Equals(obj as TrackSearchResult));
+        }
+
+        public override int GetHashCode()
+        {
+            // Built from the fields Equals compares, the source without regard to case.
+            return (itemID * 397) ^ groupID ^ StringComparer.OrdinalIgnoreCase.GetHashCode(source ?? "") ^ (resolvingInformation == null ? 0 : resolvingInformation.GetHashCode());
         }
     }
 }
