@@ -52,13 +52,35 @@ namespace BelsaTra.GarmeRix
                     if ((Autoscroll)e.OldValue == Autoscroll.None)
                     {
                         propdesc.AddValueChanged(listBox, ItemsSourceChanged);
+                        listBox.Loaded += ListBoxLoaded;
+                        listBox.Unloaded += ListBoxUnloaded;
                     }
                     else if ((Autoscroll)e.NewValue == Autoscroll.None)
                     {
                         propdesc.RemoveValueChanged(listBox, ItemsSourceChanged);
+                        listBox.Loaded -= ListBoxLoaded;
+                        listBox.Unloaded -= ListBoxUnloaded;
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// The descriptor holds the list boxes it watches strongly, so an unloaded list box, as in
+        /// a closed window, is let go; loaded again, it is watched again (removing first keeps one
+        /// handler).
+        /// </summary>
+        private static void ListBoxLoaded(object sender, RoutedEventArgs e)
+        {
+            var propdesc = DependencyPropertyDescriptor.FromProperty(ItemsControl.ItemsSourceProperty, typeof(ListBox));
+            propdesc.RemoveValueChanged(sender, ItemsSourceChanged);
+            propdesc.AddValueChanged(sender, ItemsSourceChanged);
+        }
+
+        private static void ListBoxUnloaded(object sender, RoutedEventArgs e)
+        {
+            DependencyPropertyDescriptor.FromProperty(ItemsControl.ItemsSourceProperty, typeof(ListBox))
+                                        .RemoveValueChanged(sender, ItemsSourceChanged);
         }
 
         private static void addHandlerCount(string name, int value)

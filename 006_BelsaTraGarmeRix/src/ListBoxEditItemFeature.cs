@@ -193,6 +193,8 @@ namespace BelsaTra.GarmeRix
         private void WPFListBox_PreviewMouseRightButtonDown_TextBlockMode(object sender, MouseButtonEventArgs e)
         {
             doubleClickTimer.Stop();
+            isDoubleClick = false;
+            milliseconds = 0;
         }
 
         private void WPFListBox_PreviewMouseLeftButtonDown_ClickMouseMode(object sender, MouseButtonEventArgs e)

@@ -11,6 +11,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using BelsaTra.Utils;
@@ -62,8 +63,8 @@ namespace BelsaTra.GarmeRix
         }
 
         /// <summary>
-        /// Creates the behavior only when the list box has none yet; a later value of SelectedItems
-        /// finds the existing behavior and leaves it, bound list included, as it is.
+        /// Creates the behavior only when the list box has none yet; a later list bound to
+        /// SelectedItems, as after a data-context change, is handed to the existing behavior.
         /// </summary>
         private static void attachSelectedItemsBehavior(ListBox target, IList list)
         {
@@ -74,6 +75,10 @@ namespace BelsaTra.GarmeRix
                 behavior = new ListBoxSelectedItemsBehavior(target, list);
                 target.SetValue(SelectedItemsBehaviorProperty, behavior);
             }
+            else if (list != null)
+            {
+                behavior.Rebind(list);
+            }
         }
 
         /// <summary>
@@ -83,7 +88,7 @@ namespace BelsaTra.GarmeRix
         private class ListBoxSelectedItemsBehavior
         {
             private readonly ListBox _listBox;
-            private readonly IList _boundList;
+            private IList _boundList;
 
             public ListBoxSelectedItemsBehavior(ListBox listBox, IList boundList)
             {
@@ -99,6 +104,24 @@ namespace BelsaTra.GarmeRix
                 {
                     ((INotifyCollectionChanged) boundList).CollectionChanged += OnCollectionChanged;
                 }
+            }
+
+            /// <summary>
+            /// Follows a new bound list: its notifications replace the old list's, and the
+            /// selection is read from it.
+            /// </summary>
+            public void Rebind(IList boundList)
+            {
+                if (_boundList is INotifyCollectionChanged)
+                {
+                    ((INotifyCollectionChanged) _boundList).CollectionChanged -= OnCollectionChanged;
+                }
+                _boundList = boundList;
+                if (_boundList is INotifyCollectionChanged)
+                {
+                    ((INotifyCollectionChanged) _boundList).CollectionChanged += OnCollectionChanged;
+                }
+                UpdateListBoxSelection();
             }
 
             private void UpdateListBoxSelection()
@@ -226,15 +249,17 @@ namespace BelsaTra.GarmeRix
         }
 
         /// <summary>
-        /// Static registry of list boxes that already have the scroll handler; the Contains check
-        /// keeps the handler from being added twice to the same list box.
+        /// Static registry of list boxes that already have the scroll handler; the lookup keeps the
+        /// handler from being added twice to the same list box. It holds them weakly, so a closed
+        /// window's list boxes can still be collected.
         /// </summary>
-        private static List<ListBox> _listBoxes = new List<ListBox>();
+        private static ConditionalWeakTable<ListBox, object> _listBoxes = new ConditionalWeakTable<ListBox, object>();
         public static void attachFirstVisibleIndexBehaviour(ListBox listBox)
         {
-            if (!_listBoxes.Contains(listBox))
+            object registered;
+            if (!_listBoxes.TryGetValue(listBox, out registered))
             {
-                _listBoxes.Add(listBox);
+                _listBoxes.Add(listBox, null);
                 listBox.AddHandler(ScrollViewer.ScrollChangedEvent, new ScrollChangedEventHandler(ScrollChanged));
             }
         }

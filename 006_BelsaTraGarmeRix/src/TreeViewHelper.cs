@@ -1,12 +1,13 @@
 /*
  * Gives a TreeView a bindable SelectedItem attached property, since the built-in SelectedItem is
- * read-only. The first value set on a tree view creates one behavior for it, kept in a static map.
+ * read-only. The first value set on a tree view creates one behavior for it, kept in a static map
+ * that holds the tree view weakly.
  * The behavior listens to SelectedItemChanged and writes the new item back into the property. When
  * the property changes from outside, the behavior selects or deselects the matching container.
  * Both directions pass through the same property, so the behavior unhooks its handler while it
  * changes the selection.
  */
-using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -61,8 +62,9 @@ namespace BelsaTra.GarmeRix {
             return treeView.GetValue(SelectedItemProperty);
         }
 
-        static Dictionary<DependencyObject, TreeViewSelectedItemBehavior> behaviors =
-                new Dictionary<DependencyObject, TreeViewSelectedItemBehavior>();
+        // Weak keys: a behavior does not keep its closed tree view alive.
+        static ConditionalWeakTable<DependencyObject, TreeViewSelectedItemBehavior> behaviors =
+                new ConditionalWeakTable<DependencyObject, TreeViewSelectedItemBehavior>();
 
         public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.RegisterAttached(
             "SelectedItem", typeof(object), typeof(TreeViewHelper), new UIPropertyMetadata(null, SelectedItemPropertyChanged));
@@ -72,7 +74,8 @@ namespace BelsaTra.GarmeRix {
         /// is subscribed only once.
         /// </summary>
         public static void attachTreeView(TreeView treeView) {
-            if (!behaviors.ContainsKey(treeView)) {
+            TreeViewSelectedItemBehavior behavior;
+            if (!behaviors.TryGetValue(treeView, out behavior)) {
                 behaviors.Add(treeView, new TreeViewSelectedItemBehavior(treeView));
             }
         }
@@ -86,7 +89,8 @@ namespace BelsaTra.GarmeRix {
             if (treeView == null)
                 return;
             attachTreeView(obj as TreeView);
-            var view = behaviors[obj];
+            TreeViewSelectedItemBehavior view;
+            behaviors.TryGetValue(obj, out view);
             view.SetTreeViewSelectedItem(e.NewValue);
         }
     }

@@ -375,13 +375,16 @@ namespace BelsaTra.GarmeRix
 
 
             UIElement focusedElm = Keyboard.FocusedElement as UIElement;
-            Int32 focusedElmeIndex = generator.IndexFromContainer(focusedElm);
+            Int32 focusedElmeIndex = focusedElm == null ? -1 : generator.IndexFromContainer(focusedElm);
 
             Int32 i = 0;
             while (focusedElmeIndex == -1)
             {
+                // focus outside every item container: there is no item to move from
+                if (focusedElm == null)
+                    return;
                 focusedElm = VisualTreeHelper.GetParent(focusedElm) as UIElement;
-                focusedElmeIndex = generator.IndexFromContainer(focusedElm);
+                focusedElmeIndex = focusedElm == null ? -1 : generator.IndexFromContainer(focusedElm);
                 i++;
             }
 

@@ -216,7 +216,8 @@ namespace BelsaTra.GarmeRix {
             if ((bool)e.NewValue) {
                 wzTextbox.textBoxGrayed.Visibility = Visibility.Hidden;
                 if (!wzTextbox.textBoxNormal.IsKeyboardFocused && wzTextbox.labelDisplayContent.Content != null) {
-                    wzTextbox.foregroundOfNormalTextBox = wzTextbox.textBoxNormal.Foreground;
+                    // Kept when the text is already hidden, so the saved colour stays the real one.
+                    wzTextbox.foregroundOfNormalTextBox = wzTextbox.foregroundOfNormalTextBox ?? wzTextbox.textBoxNormal.Foreground;
                     // Painting the text in its background colour hides it while the box keeps its
                     // size and place under the label; GotKeyboardFocus undoes this.
                     wzTextbox.textBoxNormal.Foreground = wzTextbox.textBoxNormal.Background;

@@ -21,6 +21,7 @@ namespace BelsaTra.GarmeRix
         }
         protected override void OnItemsChanged( NotifyCollectionChangedEventArgs e )
 	    {
+            base.OnItemsChanged( e );
 	    }
         private void OnLoaded( object sender, RoutedEventArgs e )
         {
@@ -188,12 +189,13 @@ namespace BelsaTra.GarmeRix
             if( sortBy == null )
                 return false;
 
+            if( !Sort( sortBy, dir ) )
+                return false;
+
+            // a header given as plain text has no sort arrow to show
             GridViewColumnHeader headerClicked = view.Columns[ column ].Header as GridViewColumnHeader;
             if( headerClicked != null )
             {
-                if( !Sort( sortBy, dir ) )
-                    return false;
-
                 ApplySortGraphics( headerClicked, dir );
             }
             return true;

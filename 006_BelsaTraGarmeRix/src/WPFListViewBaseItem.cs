@@ -26,7 +26,7 @@ namespace BelsaTra.GarmeRix
             User32.GetCursorPos( out curr );
 
             var hitObj = InputHitTest( PointFromScreen( new Point( curr.x, curr.y ) ) ) as DependencyObject;
-            var correspondentListBoxItem = hitObj == null ? null : GUIUtils.FindVisualAncestorByType<WPFListBoxItem>( hitObj );
+            var correspondentListBoxItem = hitObj == null ? null : GUIUtils.FindVisualAncestorByType<WPFListViewBaseItem>( hitObj );
 
             IsMouseReallyOver = correspondentListBoxItem == this;
         }
