@@ -1,5 +1,6 @@
 using Microsoft.Win32;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -326,12 +327,10 @@ namespace BelsaTra.BaseServicesNet
 
         void SaveAndNotify(String key,Object value)
         {
-            if (!useRegistry)
+            if (useRegistry)
             { 
-                return; 
+                SaveInRegistry(key, value); 
             }
-
-            SaveInRegistry(key, value);
 
             var dict = new Dictionary<string,object>();
             dict[key] = value;
@@ -778,7 +777,8 @@ namespace BelsaTra.BaseServicesNet
         private string m_strMachine;
         private string m_strGlobal;
 
-        Dictionary<string, object> m_values = new Dictionary<string, object>();
+        // concurrent: the registry monitor's thread writes while Set and the getters read
+        ConcurrentDictionary<string, object> m_values = new ConcurrentDictionary<string, object>();
         Object m_threadLock = new Object();
         Dictionary<string, global::Utils.RegistryMonitor> m_regMonitors = new Dictionary<string, global::Utils.RegistryMonitor>();
         bool useRegistry = true;

@@ -142,17 +142,20 @@ namespace BelsaTra.BaseServicesNet
                     }
 
                     var byteArray = System.Text.Encoding.UTF8.GetBytes(reportStr);
-                    httpReq.GetRequestStream().Write(byteArray, 0, byteArray.Length);
-                    httpReq.GetRequestStream().Close();
+                    using (var requestStream = httpReq.GetRequestStream())
+                    {
+                        requestStream.Write(byteArray, 0, byteArray.Length);
+                    }
 
-                    var response = httpReq.GetResponse();
-                    var sr = new StreamReader(response.GetResponseStream(), System.Text.Encoding.GetEncoding("utf-8"));
+                    using (var response = httpReq.GetResponse())
+                    {
+                        var sr = new StreamReader(response.GetResponseStream(), System.Text.Encoding.GetEncoding("utf-8"));
 
-                    string result = sr.ReadLine();
-                    logger.DebugFormat("SendReports finished with successfully with response from server: {0}", result);
-                    response.Close();
+                        string result = sr.ReadLine();
+                        logger.DebugFormat("SendReports finished with successfully with response from server: {0}", result);
 
-                    return result;
+                        return result;
+                    }
                 }
                 catch (Exception)
                 {
