@@ -31,7 +31,7 @@ namespace MetaWebEx
 		IInternetAudioFeature InternetAudioFeature { get; }
 		IInternetVideoFeature InternetVideoFeature { get; }
 	    IStreamRecorderWithTaggingFeature StreamRecorderWithTaggingFeature { get; }
-		StreamRecorderContinuousFeature StreamRecorderContinuousFeature { get; }
+		IStreamRecorderContinuousFeature StreamRecorderContinuousFeature { get; }
 
 		void Init();
 		void Start();

@@ -1,0 +1,6 @@
+namespace MetaWebEx
+{
+    public interface IStreamRecorderContinuousFeature : IStreamRecorderFeature
+    {
+    }
+}

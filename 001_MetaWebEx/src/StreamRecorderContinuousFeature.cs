@@ -1,6 +1,0 @@
-namespace MetaWebEx
-{
-    public interface StreamRecorderContinuousFeature : IStreamRecorderFeature
-    {
-    }
-}
