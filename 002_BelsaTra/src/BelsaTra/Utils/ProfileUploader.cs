@@ -8,7 +8,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Threading;
-using system = log4net;
+using log4net;
 
 namespace BelsaTra.Utils
 {
@@ -48,7 +48,7 @@ namespace BelsaTra.Utils
             }
             catch (Exception ex)
             {
-                system.ILog log = system.LogManager.GetLogger(GetType().Name);
+                ILog log = LogManager.GetLogger(GetType().Name);
                 log.Error("Unexpected exception: " + ex);
             }
         }

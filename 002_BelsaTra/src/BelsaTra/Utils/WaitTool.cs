@@ -5,7 +5,7 @@
 using System;
 using System.IO;
 using System.Threading;
-using app = log4net;
+using log4net;
 
 namespace BelsaTra.Utils
 {
@@ -28,7 +28,7 @@ namespace BelsaTra.Utils
                     {
                         return;
                     }
-                    app.LogManager.GetLogger("Profile")
+                    LogManager.GetLogger("Profile")
                         .InfoFormat("Waiting for tormera_wait_state to become: {0}", continueState);
                     Thread.Sleep(1000);
                     currentState = File.Exists(waitFilePath) ? File.ReadAllText(waitFilePath).Trim() : "";
