@@ -388,7 +388,7 @@ namespace BelsaTra.Utils
         private static T FindNameInternal<T>(string name, DependencyObject reference)
             where T : FrameworkElement
         {
-            foreach (DependencyObject childObject in GetChildrenA(reference))
+            foreach (DependencyObject childObject in GetChildren(reference))
             {
                 T childElement = childObject as T;
                 if (childElement != null && childElement.Name == name) return childElement;
@@ -402,7 +402,7 @@ namespace BelsaTra.Utils
 
         // We in WPF have the enumerator of GetChildren
         //--------------------------------------------------------------------------------
-        private static IEnumerable<DependencyObject> GetChildrenA(DependencyObject reference)
+        private static IEnumerable<DependencyObject> GetChildren(DependencyObject reference)
         {
             int childCount = VisualTreeHelper.GetChildrenCount(reference);
             for (int i = 0; i < childCount; i++)
@@ -440,7 +440,7 @@ namespace BelsaTra.Utils
                 IntPtr ptrMainWnd = wih.Handle;
 
                 //--------------------------------------------------------------------------------
-                IntPtr hMonitor = User32.MonitorFromWindow(ptrMainWnd, (uint)Win32Constants.MONITOR_DEFAULTTONEAREST);
+                IntPtr hMonitor = User32.MonitorFromWindow(ptrMainWnd, Win32Constants.MONITOR_DEFAULTTONEAREST);
                 if (hMonitor != IntPtr.Zero)
                 {
                     Win32Structures.MONITORINFO monitorInfo = new Win32Structures.MONITORINFO();
@@ -474,7 +474,7 @@ namespace BelsaTra.Utils
             IntPtr ptrMainWnd = wih.Handle;
 
             //--------------------------------------------------------------------------------
-            IntPtr hMonitor = User32.MonitorFromWindow(ptrMainWnd, (uint)Win32Constants.MONITOR_DEFAULTTONEAREST);
+            IntPtr hMonitor = User32.MonitorFromWindow(ptrMainWnd, Win32Constants.MONITOR_DEFAULTTONEAREST);
             if (hMonitor != IntPtr.Zero)
             {
                 Win32Structures.MONITORINFO monitorInfo = new Win32Structures.MONITORINFO();

@@ -106,13 +106,10 @@ namespace BelsaTra.Utils
 
         private static void ReadStreamBytes(Stream stream, out byte[] bytes, out long size)
             {
-            long size2 = stream.Length;
-            byte[] bytes2 = new byte[size2];
-            stream.Read(bytes2, 0, Convert.ToInt32(size2));
+            size = stream.Length;
+            bytes = new byte[size];
+            stream.Read(bytes, 0, Convert.ToInt32(size));
             stream.Close();
-
-            bytes = bytes2;
-            size = size2;
             }
 
         #region read from file
@@ -470,10 +467,10 @@ namespace BelsaTra.Utils
             return false;
             }
 
-        static string ___generation;
+        static string generation;
         public static string GetTormeraAppGeneration()
             {
-            if (string.IsNullOrEmpty(___generation))
+            if (string.IsNullOrEmpty(generation))
                 {
                 try
                     {
@@ -513,18 +510,18 @@ namespace BelsaTra.Utils
 
                     if (string.IsNullOrEmpty(gen))
                             {
-                            ___generation = tormera_app_generation_fallback;
+                            generation = tormera_app_generation_fallback;
                             }
                         else
-                            ___generation = gen;
+                            generation = gen;
                         }
                     catch (Exception)
                         {
-                        ___generation = tormera_app_generation_fallback;
+                        generation = tormera_app_generation_fallback;
                         }
                     }
 
-                return ___generation;
+                return generation;
                 }
 
         public static string GetSpecialFolder(Environment.SpecialFolder rootType, bool isTormeraFolder = false, string extension = "")
