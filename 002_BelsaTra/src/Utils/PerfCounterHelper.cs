@@ -64,9 +64,7 @@ namespace Utils
             // A null machine name means the local computer. size passes the buffer capacity of
             // 1000 characters, and the name is read back from the builder.
             PdhLookupPerfNameByIndex(null, localCounterId, localizedPerfCounterName, ref size);
-            string localizedCounter = localizedPerfCounterName.ToString();
-
-            return localizedCounter;
+            return localizedPerfCounterName.ToString();
         }
 
         [DllImport("pdh.dll", EntryPoint = "PdhLookupPerfNameByIndex", CharSet = CharSet.Unicode, SetLastError = true)]

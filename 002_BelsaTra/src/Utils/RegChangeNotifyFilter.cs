@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Threading;
 
-using Utils;
-
 namespace Utils
 {
     #region RegChangeNotifyFilter enum

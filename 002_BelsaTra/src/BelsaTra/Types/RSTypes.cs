@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Media;
 
-using BelsaTra.Types;
-
 namespace BelsaTra.Types
 {
 	#region Enumerations

@@ -59,10 +59,9 @@ namespace BelsaTra.Utils
 
         static ResourceDictionary GetResourceDictionary(string dictionaryPath)
         {
-            var rd = Application.LoadComponent(
+            return Application.LoadComponent(
                  new Uri(dictionaryPath, UriKind.Relative)
                  ) as ResourceDictionary;
-            return rd;
         }
 
         // NOTE: This is not as much to do with resources as much as it is simply initializing properties from code.

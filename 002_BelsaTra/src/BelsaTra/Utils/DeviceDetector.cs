@@ -3,8 +3,6 @@ using System.IO;
 using System.Collections.Generic;
 using Microsoft.Win32;
 using System.Xml;
-using BelsaTra.Utils;
-
 
 namespace BelsaTra.Utils
 {

@@ -64,8 +64,7 @@ namespace BelsaTra.Utils
                 using (Stream stream = response.GetResponseStream())
                 {
                     StreamReader reader = new StreamReader(stream);
-                    string returnValue = reader.ReadToEnd();
-                    return returnValue;
+                    return reader.ReadToEnd();
                 }
             }
         }

@@ -131,8 +131,7 @@ namespace BelsaTra.Utils
 
         public CroppedBitmap GetIcon( int counter )
         {
-            HpcHelperNET hpctimer = new HpcHelperNET("ImageList.GetIcon");
-            try
+            using (new HpcHelperNET("ImageList.GetIcon"))
             {
                 int imageCount = IconCount();
                 if ( imageCount == 0 || counter < 0 || counter > imageCount )
@@ -144,13 +143,6 @@ namespace BelsaTra.Utils
                     counter--;
 
                 return ImageUtils.GetPartOfImage( m_bHasTransparentColor ? m_bsSourceImage : m_biSourceImage, counter * m_nIconWidth, 0, m_nIconWidth, m_nIconHeight );
-            }
-            finally
-            {
-                if (hpctimer != null)
-                {
-                    hpctimer.Dispose();
-                }
             }
         }
     }

@@ -4,8 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Effects;
-using BelsaTra.Utils;
-
 
 namespace BelsaTra.Utils
 {
@@ -21,9 +19,7 @@ namespace BelsaTra.Utils
 
         public override object ProvideValue(IServiceProvider serviceProvider)
         {
-            Style combinedStyle = null;
-
-            combinedStyle = new Style(ToStyle.TargetType, ToStyle);
+            Style combinedStyle = new Style(ToStyle.TargetType, ToStyle);
 
             if (AddStyle != null)
                 combinedStyle.Merge(AddStyle);
