@@ -7,7 +7,6 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using log4net;
-using BelsaTra.BaseServicesNet;
 using System.Runtime.InteropServices;
 using System.IO;
 
@@ -36,7 +35,7 @@ namespace BelsaTra.BaseServicesNet
 
             var appName = registryCompanyName + @"\" + generationName;
             m_strMachine = @"HKEY_LOCAL_MACHINE\SOFTWARE\" + appName;
-            m_strGlobal = @"HKEY_LOCAL_MACHINE\SOFTWARE\" + registryCompanyName + @"\RSconfig"; ;
+            m_strGlobal = @"HKEY_LOCAL_MACHINE\SOFTWARE\" + registryCompanyName + @"\RSconfig";
             m_strUser = @"HKEY_CURRENT_USER\Software\" + appName;
 
             var currFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
@@ -50,7 +49,7 @@ namespace BelsaTra.BaseServicesNet
             if (isConfigOnIniFile)
             {
                 m_strMachine = @"HKLM\SOFTWARE\" + appName;
-                m_strGlobal = @"HKLM\SOFTWARE\" + registryCompanyName + @"\RSconfig"; ;
+                m_strGlobal = @"HKLM\SOFTWARE\" + registryCompanyName + @"\RSconfig";
                 m_strUser = @"HKCU\Software\" + appName;
             }
         }
