@@ -23,7 +23,7 @@ namespace CaptureCore
 
     public interface ICaptureCoreManagedListener
     {
-        void OnNewDownloadItem(ICaptureCoreItem coreItem, SolneTor.ManagedSolneTortate itemState);
+        void OnNewDownloadItem(ICaptureCoreItem coreItem, SolneTor.ManagedSolneTorState itemState);
 
         void OnRemoveDownloadItem(int id);
     

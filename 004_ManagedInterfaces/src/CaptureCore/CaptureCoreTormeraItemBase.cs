@@ -6,14 +6,14 @@ using SolneTor;
 
 namespace CaptureCore
 {
-  public abstract class CaptureCoreTormeraItemBase : ManagedSolneTortate
+  public abstract class CaptureCoreTormeraItemBase : ManagedSolneTorState
   {
     public CaptureCoreTormeraItemBase()
     {
       NeedsAdaptiveStreamingJoin = false;
     }
 
-    public ManagedSolneTortate TormeraItem
+    public ManagedSolneTorState TormeraItem
     {
       get { return this; }
     }

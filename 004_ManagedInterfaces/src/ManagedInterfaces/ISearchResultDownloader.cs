@@ -5,6 +5,6 @@ namespace ManagedInterfaces
   public interface ISearchResultDownloader
   {
     // returns final state of item
-    ManagedSolneTortate start_Download(string resultXml, ref bool showLicenseDialog);
+    ManagedSolneTorState start_Download(string resultXml, ref bool showLicenseDialog);
   }
 }

@@ -7,9 +7,9 @@ namespace PostProcessing
     public class IPPQItem : BindableObject
     {
         private TormeraItemData itemData;
-        protected ManagedSolneTortate itemState;
+        protected ManagedSolneTorState itemState;
 
-        public IPPQItem (TormeraItemData data, ManagedSolneTortate state)
+        public IPPQItem (TormeraItemData data, ManagedSolneTorState state)
         {
             this.itemData = data;
             this.itemState = state;
@@ -21,12 +21,12 @@ namespace PostProcessing
            
         }
 
-        public ManagedSolneTortate TormeraItem
+        public ManagedSolneTorState TormeraItem
         {
             get { return itemState; }
         }
 
-        public virtual bool IsActionAllowed(ManagedSolneTortate.Action action)
+        public virtual bool IsActionAllowed(ManagedSolneTorState.Action action)
         {
             return true;
         }

@@ -19,7 +19,7 @@ using ManagedInterfaces;
 
 namespace SolneTor
 {
-  public class ManagedSolneTortate : ActivityNotifier {
+  public class ManagedSolneTorState : ActivityNotifier {
 
     /// <summary>
     /// StopThenRemove is handed out in two steps by getRequestedAction.
@@ -44,7 +44,7 @@ namespace SolneTor
 
     private string               tormeraID = String.Empty;
 
-    public ManagedSolneTortate() 
+    public ManagedSolneTorState() 
     { 
     }
 
@@ -67,8 +67,7 @@ namespace SolneTor
     {
       get
       {
-        bool result = ProcessingStateType.Finished == processingState;
-        return result;
+        return ProcessingStateType.Finished == processingState;
       }
     }
 
@@ -277,7 +276,7 @@ namespace SolneTor
     public bool isPastDownloading() {
       // Compares the enum's underlying values, so the result depends on declaration order in
       // ProcessingStateType: any stage declared after Downloading counts as past it.
-      return ((ProcessingStateType)processingState > ProcessingStateType.Downloading);
+      return (processingState > ProcessingStateType.Downloading);
     }
 
     public void RequestAction( Action newAction )
