@@ -1,5 +1,3 @@
-#pragma warning restore 169, 414
-
 using ManagedInterfaces;
 
 namespace AutoRip

@@ -55,8 +55,7 @@ namespace GlobalPlayer
 
     public virtual ItemDisplayData getDisplayItem() {
       // Returns null when the object is not also an ItemDisplayData.
-      ItemDisplayData result = this as ItemDisplayData;
-      return result;
+      return this as ItemDisplayData;
     }
 
     public virtual bool IsPlayable {

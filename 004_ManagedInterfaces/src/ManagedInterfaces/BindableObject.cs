@@ -78,7 +78,7 @@ namespace ManagedInterfaces
 	    }
         if (!eventHandlersMap.ContainsKey(routedEvent))
         {
-          eventHandlersMap.Add(routedEvent, new List<RoutedEventHandler>()); ;
+          eventHandlersMap.Add(routedEvent, new List<RoutedEventHandler>());
         }
         var eventHandlers = eventHandlersMap[routedEvent];
 

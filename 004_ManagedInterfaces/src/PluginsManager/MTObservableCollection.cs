@@ -31,12 +31,12 @@ namespace PluginsManager
 
         protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
         {
-            this.dispatcher.Post((SendOrPostCallback)((b) => base.OnCollectionChanged((NotifyCollectionChangedEventArgs)b)), e);
+            this.dispatcher.Post((b) => base.OnCollectionChanged((NotifyCollectionChangedEventArgs)b), e);
         }
 
         protected override void OnPropertyChanged(PropertyChangedEventArgs e)
         {
-            this.dispatcher.Post((SendOrPostCallback)((b) => base.OnPropertyChanged((PropertyChangedEventArgs)b)), e);
+            this.dispatcher.Post((b) => base.OnPropertyChanged((PropertyChangedEventArgs)b), e);
         }
     }
 }
