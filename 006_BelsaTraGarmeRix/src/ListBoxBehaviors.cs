@@ -45,8 +45,7 @@ namespace BelsaTra.GarmeRix
         {
             if (dependencyObject is ListBox listBox)
             {
-                var propdesc = DependencyPropertyDescriptor.FromProperty(ItemsControl.ItemsSourceProperty,
-                                                                         typeof(ListBox));
+                var propdesc = ItemsSourceDescriptor;
                 if (propdesc != null)
                 {
                     if ((Autoscroll)e.OldValue == Autoscroll.None)
@@ -72,15 +71,18 @@ namespace BelsaTra.GarmeRix
         /// </summary>
         private static void ListBoxLoaded(object sender, RoutedEventArgs e)
         {
-            var propdesc = DependencyPropertyDescriptor.FromProperty(ItemsControl.ItemsSourceProperty, typeof(ListBox));
-            propdesc.RemoveValueChanged(sender, ItemsSourceChanged);
-            propdesc.AddValueChanged(sender, ItemsSourceChanged);
+            ItemsSourceDescriptor.RemoveValueChanged(sender, ItemsSourceChanged);
+            ItemsSourceDescriptor.AddValueChanged(sender, ItemsSourceChanged);
         }
 
         private static void ListBoxUnloaded(object sender, RoutedEventArgs e)
         {
-            DependencyPropertyDescriptor.FromProperty(ItemsControl.ItemsSourceProperty, typeof(ListBox))
-                                        .RemoveValueChanged(sender, ItemsSourceChanged);
+            ItemsSourceDescriptor.RemoveValueChanged(sender, ItemsSourceChanged);
+        }
+
+        private static DependencyPropertyDescriptor ItemsSourceDescriptor
+        {
+            get { return DependencyPropertyDescriptor.FromProperty(ItemsControl.ItemsSourceProperty, typeof(ListBox)); }
         }
 
         private static void addHandlerCount(string name, int value)
